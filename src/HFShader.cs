@@ -38,7 +38,7 @@ namespace GameEngine
                 // content.
                 if (this.asset == "Microsoft.Xna.Framework.Graphics.BasicEffect")
                 {                   
-                    effect = new BasicEffect(device, null);
+                    effect = new BasicEffect(device);
                 }
                 else
                 {

@@ -81,10 +81,9 @@ namespace GameEngine.Input
                 }
             }
 
-            // The caps lock state comes from the console rather than from XNA, so it shows the
-            // toggle state, not whether the key is down. Shift and caps lock are refreshed before
-            // any event fires, because ConvertKeys reads both fields.
-            capsLock = Console.CapsLock;
+            // The caps lock state is the keyboard state's toggle, not whether the key is down. Shift
+            // and caps lock are refreshed before any event fires, because ConvertKeys reads both.
+            capsLock = keyboardState.CapsLock;
             // Shift counts only if it is in held, so it must have been down at the last check as
             // well. If shift goes down in the same frame as a letter, that letter keeps the case
             // set by caps lock alone.

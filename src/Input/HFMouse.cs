@@ -47,6 +47,13 @@ namespace GameEngine.Input {
 		protected MouseState mouseState;
 			// The mouse state of the current GameTime, initialized at the end of the constructor.
 
+		/// <summary>
+		///   The state the mouse polled this frame.
+		/// </summary>
+		public MouseState MouseState {
+			get { return mouseState; }
+		}
+
 		protected Point initialMousePosition; // The initial position of the mouse
 		/// <summary>
 		/// Kept between frames so the wheel's running total can be turned into a per-frame change.

@@ -27,8 +27,8 @@ namespace GameEngine.Sprites
         {
             if (visible)
             {
-                // SaveState restores the device state after End.
-                myBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Texture, SaveStateMode.SaveState);
+                // The batch leaves its own device state (no depth test) set after End.
+                myBatch.Begin(SpriteSortMode.Texture, BlendState.AlphaBlend);
                 // Coordinates are truncated to whole pixels.
                 myBatch.Draw(myTexture, new Rectangle((int)(Position.X + positionOffset.X), (int)(Position.Y + positionOffset.Y),
                     (int)(Size.X * (scale.X)), (int)(Size.Y * (scale.Y))), color);

@@ -145,29 +145,23 @@ namespace GameEngine.Objects.Models
 
             foreach (ModelMesh mesh in myModel.Meshes)
             {
-                device.Indices = mesh.IndexBuffer;
-
-                shad.Effect.Begin();
                 foreach (EffectPass pass in shad.Effect.CurrentTechnique.Passes)
                 {
-                    pass.Begin();
+                    pass.Apply();
 
                     foreach (ModelMeshPart mmp in mesh.MeshParts)
                     {
-                        device.VertexDeclaration = mmp.VertexDeclaration;
-                        device.Vertices[0].SetSource(mesh.VertexBuffer, mmp.StreamOffset, mmp.VertexStride);
+                        device.SetVertexBuffer(mmp.VertexBuffer, mmp.VertexOffset);
+                        device.Indices = mmp.IndexBuffer;
                         // The texture is taken from each part's BasicEffect; a part with any other
                         // effect type makes this throw.
                         device.Textures[0] = (mmp.Effect as BasicEffect).Texture as Texture;
 
                         device.DrawIndexedPrimitives(PrimitiveType.TriangleList,
-                            mmp.BaseVertex, 0, mmp.NumVertices, mmp.StartIndex,
+                            0, 0, mmp.NumVertices, mmp.StartIndex,
                             mmp.PrimitiveCount);
                     }
-
-                    pass.End();
                 }
-                shad.Effect.End();
             }
         }
 
@@ -215,9 +209,8 @@ namespace GameEngine.Objects.Models
                     }
                     // Alpha blending stays enabled after the model draws, so it also affects
                     // whatever draws next.
-                    device.RenderState.AlphaBlendEnable = true;
-                    device.RenderState.SourceBlend = Blend.SourceAlpha;
-                    device.RenderState.DestinationBlend = Blend.InverseSourceAlpha;
+                    device.BlendState = BlendState.NonPremultiplied;
+                    device.DepthStencilState = DepthStencilState.Default;
 
                     mesh.Draw();
                 }
