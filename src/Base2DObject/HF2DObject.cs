@@ -80,12 +80,14 @@ namespace GameEngine.Base2DObject
         public virtual void Update(GameTime gameTime) { }
 
          /// <summary>
-         /// Each case writes only the axes it shifts; negative offsets move the drawn rectangle
-         /// left and up from Position.
+         /// Each alignment from 0 to 8 starts from a zero offset and its case writes the axes it
+         /// shifts; negative offsets move the drawn rectangle left and up from Position.
          /// </summary>
          protected virtual void SetAlignment(int value)
          {
              alignment = value;
+             if (value >= 0 && value <= 8)
+                 positionOffset = Vector2.Zero;
              switch (value)
              {
                  case 0:

@@ -60,8 +60,7 @@ namespace GameEngine.Cameras
         // Data
         protected Matrix viewMatrix;
         /// <summary>
-        /// HFQuaternionCamera sets this to identity; HFMatrixCamera never assigns it, so it stays
-        /// all zeros there.
+        /// Both HFQuaternionCamera and HFMatrixCamera set this to identity.
         /// </summary>
         protected Matrix worldMatrix;
         protected Matrix projectionMatrix;

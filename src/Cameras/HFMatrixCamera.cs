@@ -78,6 +78,7 @@ namespace GameEngine.Cameras
             cameraTarget = new Vector3(0, 0, 0);
             cameraYaw = 0;
             cameraPitch = 0;
+            worldMatrix = Matrix.Identity;
 
             aspectRatio = ((float)viewport.Width / (float)viewport.Height);
             projectionMatrix = Matrix.CreatePerspectiveFieldOfView(MathHelper.ToRadians(fieldOfView),

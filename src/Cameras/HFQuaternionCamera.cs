@@ -91,7 +91,7 @@ namespace GameEngine.Cameras
 
         /// <summary>
         /// Turns the camera, then rotates its offset from the target about the rotated axis. The
-        /// position becomes that rotated offset.
+        /// position becomes the target plus that rotated offset.
         /// </summary>
         public void Revolve(Vector3 axis, float angle)
         {
@@ -99,7 +99,7 @@ namespace GameEngine.Cameras
 
             axis = Vector3.Transform(axis, Matrix.CreateFromQuaternion(myRotation));
             Quaternion revolve = Quaternion.CreateFromAxisAngle(axis, angle);
-            cameraPosition = Vector3.Transform(cameraPosition - cameraTarget, Matrix.CreateFromQuaternion(revolve));
+            cameraPosition = cameraTarget + Vector3.Transform(cameraPosition - cameraTarget, Matrix.CreateFromQuaternion(revolve));
         }
     }
 }

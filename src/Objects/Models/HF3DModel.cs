@@ -114,8 +114,7 @@ namespace GameEngine.Objects.Models
         public override void LoadGraphicsContent(GraphicsDevice device, ContentManager content)
         {
             // Load errors are caught and logged. If the asset itself fails, myModel stays null and
-            // Draw skips the model. A model with no meshes still loads, and the index error is
-            // caught here as well.
+            // Draw skips the model.
             try
             {
                 myModel = content.Load<Model>(myAsset);
@@ -123,7 +122,6 @@ namespace GameEngine.Objects.Models
                 {
                     bs = BoundingSphere.CreateMerged(bs, myModel.Meshes[i].BoundingSphere);
                 }
-                bs = myModel.Meshes[0].BoundingSphere;
             }
             catch (Exception)
             {
