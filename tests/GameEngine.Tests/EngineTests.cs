@@ -8,26 +8,51 @@ namespace GameEngine.Tests
 {
     public class EngineTests
     {
-        [Fact]
-        public void EngineRunsAScreenWithASpriteAndText()
+        private static HFSprite Square(TestScreen screen, float x)
         {
-            Engine engine = new Engine();
-            TestScreen screen = new TestScreen(engine);
             HFSprite sprite = new HFSprite("white");
-            sprite.Position = new Vector2(100, 100);
+            sprite.Position = new Vector2(x, 100);
             sprite.Scale = new Vector2(4, 4);
             screen.AddSprite(sprite);
-            HFText text = new HFText("font", "Hello");
-            text.Position = new Vector2(300, 100);
-            screen.AddText(text);
-            Color inside = Color.Transparent;
-            screen.OnDraw = delegate(GraphicsDevice device)
+            return sprite;
+        }
+
+        [Fact]
+        public void EngineRunsActiveScreensDrawsViewableOnesAndEndsOnEscape()
+        {
+            Engine engine = new Engine();
+            TestScreen inactive = new TestScreen(engine);
+            inactive.Active = false;
+            Square(inactive, 100);
+            TestScreen hidden = new TestScreen(engine);
+            hidden.Viewable = false;
+            Square(hidden, 300);
+            engine.AddScreen(inactive);
+            engine.AddScreen(hidden);
+
+            TestScreen main = new TestScreen(engine);
+            main.AddText(new HFText("font", "Escape ends the game"));
+            main.Frames = 100;
+            main.Send(3, "mousemove --window %1 10 10 keydown Escape");
+            main.Send(4, "keyup Escape");
+            Color inactiveSquare = Color.Transparent;
+            Color hiddenSquare = Color.Transparent;
+            main.OnDraw = delegate(GraphicsDevice device)
             {
-                inside = TestScreen.Pixel(device, 110, 110);
+                inactiveSquare = TestScreen.Pixel(device, 110, 110);
+                hiddenSquare = TestScreen.Pixel(device, 310, 110);
             };
-            TestScreen.Run(engine, screen);
-            Assert.Equal(Color.White, inside);
-            Assert.True(screen.Updates >= 9);
+            TestScreen.Run(engine, main);
+
+            Assert.Equal(new string[] { "initialize", "load" }, inactive.Log.ToArray());
+            Assert.Equal(new string[] { "initialize", "load" }, hidden.Log.ToArray());
+            Assert.Equal(0, inactive.Updates);
+            Assert.Equal(main.Updates, hidden.Updates);
+            Assert.Equal(Color.White, inactiveSquare);
+            Assert.Equal(Color.CornflowerBlue, hiddenSquare);
+            // Escape ended the game long before its hundred frames, and no screen saw the key.
+            Assert.InRange(main.Updates, 4, 20);
+            Assert.Equal(new string[] { "initialize", "load" }, main.Log.ToArray());
         }
     }
 }

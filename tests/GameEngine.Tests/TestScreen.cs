@@ -1,8 +1,13 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
+using System.Threading;
 
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Input;
+using GameEngine.Screens;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -10,56 +15,114 @@ using Xunit;
 namespace GameEngine.Tests
 {
     /// <summary>
-    /// A screen that runs a test's steps inside a real Engine, one call a frame, and ends the game
-    /// after the given number of frames.
+    /// A screen that logs what the engine hands it and runs a test's steps inside a real Engine:
+    /// a call a frame, xdotool input sent at given frames, and the end of the game after the
+    /// given number of frames.
     /// </summary>
     public class TestScreen : Screen
     {
+        public List<string> Log = new List<string>();
         public Action<int> OnFrame;
         public Action<GraphicsDevice> OnDraw;
         public int Frames = 10;
         public int Updates;
-        public int Draws;
+        private Dictionary<int, string> input = new Dictionary<int, string>();
         private int frame;
+        private static int runs;
+        private static List<Engine> engines = new List<Engine>();
 
         public TestScreen(Engine engineValue) : base(engineValue)
         {
         }
 
-        public override void Update(GameTime gameTime)
+        public HFScreenEffect Effect
         {
-            base.Update(gameTime);
-            Updates++;
+            set { screenEffect = value; }
         }
 
-        public override void Draw(GraphicsDevice device)
+        /// <summary>
+        /// Queues xdotool arguments for the window, sent at the start of the given frame.
+        /// </summary>
+        public void Send(int atFrame, string arguments)
         {
-            base.Draw(device);
-            Draws++;
-            if (OnDraw != null)
+            input[atFrame] = arguments;
+        }
+
+        /// <summary>
+        /// Runs the engine. It is neither disposed nor left to the finalizer: MonoGame's DesktopGL
+        /// crashes when a finished game's GL context is deleted during the next game, so each run
+        /// keeps its window, with a title of its own.
+        /// </summary>
+        public static void Run(Engine engine, TestScreen screen)
+        {
+            engines.Add(engine);
+            runs++;
+            engine.Window.Title = "GameEngineTests" + runs;
+            engine.IsFixedTimeStep = false;
+            engine.AddScreen(screen);
+            engine.Run();
+        }
+
+        public static void Xdo(string arguments)
+        {
+            Process.Start("xdotool", "search --name ^GameEngineTests" + runs + "$ " + arguments).WaitForExit();
+            // Time for the events to reach the game, so that the next frame sees them.
+            Thread.Sleep(50);
+        }
+
+        /// <summary>
+        /// Asserts that the log holds these entries in this order, others between them allowed.
+        /// </summary>
+        public void AssertLogged(params string[] entries)
+        {
+            int at = -1;
+            foreach (string entry in entries)
             {
-                OnDraw(device);
+                at = Log.IndexOf(entry, at + 1);
+                Assert.True(at >= 0, entry + " is not logged in order: " + string.Join("|", Log));
             }
         }
 
         /// <summary>
-        /// Runs the engine, calling OnFrame at the start of each frame's update of this screen.
+        /// Runs one frame of the screen's own update without an engine.
         /// </summary>
-        public static void Run(Engine engine, TestScreen screen)
+        public void Step(float seconds)
         {
-            engine.Window.Title = "GameEngineTests";
-            engine.AddScreen(screen);
-            engine.Graphics.PreferredBackBufferWidth = 800;
-            engine.Graphics.PreferredBackBufferHeight = 600;
-            using (engine)
-            {
-                engine.Run();
-            }
+            Update(new GameTime(TimeSpan.Zero, TimeSpan.FromSeconds(seconds)));
+        }
+
+        public static Color[] Pixels(GraphicsDevice device)
+        {
+            Color[] data = new Color[device.PresentationParameters.BackBufferWidth *
+                device.PresentationParameters.BackBufferHeight];
+            device.GetBackBufferData(data);
+            return data;
+        }
+
+        public static Color Pixel(GraphicsDevice device, int x, int y)
+        {
+            return Pixels(device)[y * device.PresentationParameters.BackBufferWidth + x];
+        }
+
+        public override void Initialize(GraphicsDevice device, ContentManager content)
+        {
+            Log.Add("initialize");
+            base.Initialize(device, content);
+        }
+
+        public override void LoadContent(GraphicsDevice device, ContentManager content)
+        {
+            Log.Add("load");
+            base.LoadContent(device, content);
         }
 
         public override void UpdateInput(GameTime gameTime)
         {
             frame++;
+            if (input.ContainsKey(frame))
+            {
+                Xdo(input[frame]);
+            }
             if (OnFrame != null)
             {
                 OnFrame(frame);
@@ -71,21 +134,57 @@ namespace GameEngine.Tests
             base.UpdateInput(gameTime);
         }
 
-        /// <summary>
-        /// Sends input to the window with xdotool, which the next frames see.
-        /// </summary>
-        public static void Xdo(string arguments)
+        public override void Update(GameTime gameTime)
         {
-            Process p = Process.Start("xdotool", "search --name GameEngineTests " + arguments);
-            p.WaitForExit();
+            base.Update(gameTime);
+            Updates++;
         }
 
-        public static Color Pixel(GraphicsDevice device, int x, int y)
+        public override void Draw(GraphicsDevice device)
         {
-            int width = device.PresentationParameters.BackBufferWidth;
-            Color[] data = new Color[width * device.PresentationParameters.BackBufferHeight];
-            device.GetBackBufferData(data);
-            return data[y * width + x];
+            base.Draw(device);
+            if (OnDraw != null)
+            {
+                OnDraw(device);
+            }
+        }
+
+        public override void OnEffectFinished(HFScreenEffect effect)
+        {
+            Log.Add("finished");
+        }
+
+        public override void OnKeyPress(Dictionary<Keys, string> numbers, Dictionary<Keys, string> letters,
+            Dictionary<Keys, string> functions, Dictionary<Keys, string> characters, GameTime gameTime)
+        {
+            LogKeys("press ", numbers, letters, functions, characters);
+        }
+
+        public override void OnKeyHeld(Dictionary<Keys, string> numbers, Dictionary<Keys, string> letters,
+            Dictionary<Keys, string> functions, Dictionary<Keys, string> characters, GameTime gameTime)
+        {
+            LogKeys("held ", numbers, letters, functions, characters);
+        }
+
+        public override void OnKeyRelease(Dictionary<Keys, string> numbers, Dictionary<Keys, string> letters,
+            Dictionary<Keys, string> functions, Dictionary<Keys, string> characters, GameTime gameTime)
+        {
+            LogKeys("release ", numbers, letters, functions, characters);
+        }
+
+        // One entry a key, naming the dictionary it came in: "press letters:A".
+        private void LogKeys(string step, Dictionary<Keys, string> numbers, Dictionary<Keys, string> letters,
+            Dictionary<Keys, string> functions, Dictionary<Keys, string> characters)
+        {
+            string[] names = { "numbers:", "letters:", "functions:", "characters:" };
+            Dictionary<Keys, string>[] groups = { numbers, letters, functions, characters };
+            for (int i = 0; i < groups.Length; i++)
+            {
+                foreach (string text in groups[i].Values)
+                {
+                    Log.Add(step + names[i] + text);
+                }
+            }
         }
     }
 }
