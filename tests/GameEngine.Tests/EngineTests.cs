@@ -39,8 +39,9 @@ namespace GameEngine.Tests
             Color hiddenSquare = Color.Transparent;
             main.OnDraw = delegate(GraphicsDevice device)
             {
-                inactiveSquare = TestScreen.Pixel(device, 110, 110);
-                hiddenSquare = TestScreen.Pixel(device, 310, 110);
+                Color[] pixels = TestScreen.Pixels(device);
+                inactiveSquare = pixels[110 * 800 + 110];
+                hiddenSquare = pixels[110 * 800 + 310];
             };
             TestScreen.Run(engine, main);
 

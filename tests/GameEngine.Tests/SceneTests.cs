@@ -43,8 +43,9 @@ namespace GameEngine.Tests
             Color beside = Color.Transparent;
             screen.OnDraw = delegate(GraphicsDevice device)
             {
-                centre = TestScreen.Pixel(device, 400, 240);
-                beside = TestScreen.Pixel(device, 500, 240);
+                Color[] pixels = TestScreen.Pixels(device);
+                centre = pixels[240 * 800 + 400];
+                beside = pixels[240 * 800 + 500];
             };
             TestScreen.Run(engine, screen);
 

@@ -99,11 +99,6 @@ namespace GameEngine.Tests
             return data;
         }
 
-        public static Color Pixel(GraphicsDevice device, int x, int y)
-        {
-            return Pixels(device)[y * device.PresentationParameters.BackBufferWidth + x];
-        }
-
         public override void Initialize(GraphicsDevice device, ContentManager content)
         {
             Log.Add("initialize");
