@@ -64,10 +64,15 @@ namespace GameEngine
                 if (effect.Parameters["View"] != null) {
                     effect.Parameters["View"].SetValue(CameraManager.ActiveCamera.View);
                 }
-                // Looked up as "Project", so a shader must use that exact name to receive the
-                // projection.
-                if (effect.Parameters["Project"] != null) {
-                    effect.Parameters["Project"].SetValue(CameraManager.ActiveCamera.Projection);
+                if (effect.Parameters["Projection"] != null) {
+                    effect.Parameters["Projection"].SetValue(CameraManager.ActiveCamera.Projection);
+                }
+                // MonoGame's BasicEffect takes these three as properties, not parameters.
+                BasicEffect basicEffect = effect as BasicEffect;
+                if (basicEffect != null) {
+                    basicEffect.World = world;
+                    basicEffect.View = CameraManager.ActiveCamera.View;
+                    basicEffect.Projection = CameraManager.ActiveCamera.Projection;
                 }
                 //Lighting effect
                 if (effect.Parameters["LightDirection"] != null) {

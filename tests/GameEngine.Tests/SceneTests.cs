@@ -36,11 +36,14 @@ namespace GameEngine.Tests
             TestScreen screen = new TestScreen(engine);
             HF3DModel cube = new HF3DModel("cube");
             cube.GetDraw = true;
+            cube.Scaling = new Vector3(2, 2, 2);
             screen.AddModel(cube);
             HF3DModel pair = new HF3DModel("pair");
             screen.AddModel(pair);
             Color centre = Color.CornflowerBlue;
             Color beside = Color.Transparent;
+            // The bone's own placement comes before the model's world transform.
+            screen.OnFrame = delegate(int frame) { cube.ModelAsset.Root.Transform = Matrix.CreateTranslation(0, 0.5f, 0); };
             screen.OnDraw = delegate(GraphicsDevice device)
             {
                 Color[] pixels = TestScreen.Pixels(device);
@@ -51,6 +54,7 @@ namespace GameEngine.Tests
 
             Assert.NotEqual(Color.CornflowerBlue, centre);
             Assert.Equal(Color.CornflowerBlue, beside);
+            Assert.Equal(1, ((BasicEffect)cube.ModelAsset.Meshes[0].Effects[0]).World.Translation.Y, 4);
             Assert.Equal(ContainmentType.Contains, cube.GetBoundingSphere.Contains(new Vector3(0.9f, 0.9f, 0.9f)));
             // The bounding sphere covers both meshes of the pair.
             Assert.Equal(ContainmentType.Contains, pair.GetBoundingSphere.Contains(new Vector3(-0.9f, 0, 0)));
@@ -69,12 +73,17 @@ namespace GameEngine.Tests
             missing.GetDraw = true;
             screen.AddModel(missing);
             Exception thrown = new Exception("not drawn");
+            Color centre = Color.CornflowerBlue;
+            Color corner = Color.Transparent;
             screen.OnDraw = delegate(GraphicsDevice device)
             {
                 try
                 {
                     cube.RenderChildren(device);
                     thrown = null;
+                    Color[] pixels = TestScreen.Pixels(device);
+                    centre = pixels[240 * 800 + 400];
+                    corner = pixels[10 * 800 + 10];
                 }
                 catch (Exception e)
                 {
@@ -95,6 +104,9 @@ namespace GameEngine.Tests
 
             Assert.IsType<BasicEffect>(HFShaderManager.GetShader("BasicEffect").Effect);
             Assert.Null(thrown);
+            // Drawn small at the centre, through the active camera's view and projection.
+            Assert.NotEqual(Color.CornflowerBlue, centre);
+            Assert.Equal(Color.CornflowerBlue, corner);
             Assert.Contains("model not found", output.ToString());
             Assert.Null(missing.ModelAsset);
         }

@@ -203,7 +203,7 @@ namespace GameEngine.Objects.Models
                         // The projection is built here rather than taken from the active camera.
                         effect.Projection = Matrix.CreatePerspectiveFieldOfView(MathHelper.ToRadians(45.0f),
                         1.498829f, 1.0f, 1000.0f);
-                        effect.World = worldMatrix * transforms[mesh.ParentBone.Index];
+                        effect.World = transforms[mesh.ParentBone.Index] * worldMatrix;
                     }
                     // Alpha blending stays enabled after the model draws, so it also affects
                     // whatever draws next.
