@@ -43,8 +43,8 @@ namespace GameEngine.Cameras
         public void SetViewport(Viewport newViewport)
         {
             myViewport = newViewport;
-            myViewport.MinDepth = nearPlane;
-            myViewport.MaxDepth = farPlane;
+            myViewport.MinDepth = 0.0f;
+            myViewport.MaxDepth = 1.0f;
         }
 
         public void SetTarget(Vector3 newTarget)

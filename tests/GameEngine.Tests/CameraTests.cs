@@ -87,6 +87,11 @@ namespace GameEngine.Tests
             float distance = Vector3.Distance(camera.Position, camera.Target);
             camera.Revolve(Vector3.Up, 0.5f);
             Assert.Equal(distance, Vector3.Distance(camera.Position, camera.Target), 3);
+
+            // A new viewport keeps the device's depth range of 0 to 1.
+            camera.SetViewport(new Viewport(0, 0, 400, 240));
+            Assert.Equal(0, camera.Viewport.MinDepth);
+            Assert.Equal(1, camera.Viewport.MaxDepth);
         }
     }
 }
