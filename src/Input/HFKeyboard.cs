@@ -547,7 +547,7 @@ namespace GameEngine.Input
                         break;
 
                     case Keys.OemCloseBrackets:
-                        characters.Add(key, ")");
+                        characters.Add(key, "]");
                         break;
 
                     case Keys.OemComma:
@@ -559,7 +559,7 @@ namespace GameEngine.Input
                         break;
 
                     case Keys.OemOpenBrackets:
-                        characters.Add(key, "(");
+                        characters.Add(key, "[");
                         break;
 
                     case Keys.OemPeriod:

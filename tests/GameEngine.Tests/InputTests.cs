@@ -41,12 +41,15 @@ namespace GameEngine.Tests
             screen.Send(2, "mousemove --window %1 10 10 keydown 1 keydown KP_2 keydown F5 keydown Tab");
             screen.Send(4, "keyup 1 keyup KP_2 keyup F5 keyup Tab keydown shift");
             screen.Send(6, "keydown 1 keydown KP_2 keydown Tab keydown minus");
-            screen.Send(8, "keyup 1 keyup KP_2 keyup Tab keyup minus keyup shift");
+            screen.Send(8, "keyup 1 keyup KP_2 keyup Tab keyup minus keyup shift keydown bracketleft");
+            screen.Send(10, "keyup bracketleft keydown bracketright");
+            screen.Send(12, "keyup bracketright");
             TestScreen.Run(engine, screen);
 
             // Numpad digits ignore shift.
             screen.AssertLogged("press numbers:1", "press numbers:2", "press functions:<TAB>", "press functions:<F5>",
-                "press numbers:2", "press functions:<SHIFT-TAB>", "press characters:!", "press characters:-");
+                "press numbers:2", "press functions:<SHIFT-TAB>", "press characters:!", "press characters:-",
+                "press characters:[", "press characters:]");
         }
 
         [Fact]
