@@ -84,11 +84,10 @@ namespace GameEngine.Input
             // The caps lock state is the keyboard state's toggle, not whether the key is down. Shift
             // and caps lock are refreshed before any event fires, because ConvertKeys reads both.
             capsLock = keyboardState.CapsLock;
-            // Shift counts only if it is in held, so it must have been down at the last check as
-            // well. If shift goes down in the same frame as a letter, that letter keeps the case
-            // set by caps lock alone.
-            shift = held.Contains(Keys.LeftShift) ||
-                    held.Contains(Keys.RightShift);
+            // Shift counts while it is down now, so a shift that goes down in the same frame as a
+            // letter still sets that letter's case.
+            shift = currentPressedKeys.Contains(Keys.LeftShift) ||
+                    currentPressedKeys.Contains(Keys.RightShift);
 
             // Lower case is an exclusive-nor of caps lock and shift: caps on with shift held gives
             // "a", caps off without shift gives "a", and either one alone gives "A".

@@ -89,11 +89,11 @@ namespace GameEngine.Input {
 
 		internal override void Update(GameTime gameTime) {
 			// Update the mouse values.
+			mouseState = Mouse.GetState();
 			int newScrollPosition = mouseState.ScrollWheelValue;
 			// Old minus new, so a wheel value going from 120 to 240 gives a delta of -120.
 			int scrollDelta = lastScrollPosition - newScrollPosition;
 			lastScrollPosition = newScrollPosition;
-			mouseState = Mouse.GetState();
 			Point mousePosition = new Point(mouseState.X, mouseState.Y);
 			// The pointer is put back after every read, so this offset is the movement since the
 			// last frame. For example, a start of (400,300) and a read of (405,298) give (5,-2).

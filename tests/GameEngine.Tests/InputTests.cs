@@ -19,9 +19,10 @@ namespace GameEngine.Tests
             TestScreen screen = new TestScreen(engine);
             screen.Frames = 24;
             screen.Send(2, "mousemove --window %1 10 10 keydown a");
-            screen.Send(4, "keyup a keydown shift");
-            screen.Send(6, "keydown b");
-            screen.Send(8, "keyup b keyup shift key Caps_Lock");
+            screen.Send(4, "keyup a");
+            screen.Send(5, "keydown shift");
+            screen.Send(7, "keydown b");
+            screen.Send(9, "keyup b keyup shift key Caps_Lock");
             screen.Send(10, "keydown c");
             screen.Send(11, "keyup c keydown shift");
             screen.Send(13, "keydown d");
