@@ -80,7 +80,7 @@ namespace GameEngine.Cameras
             cameraPitch = 0;
             worldMatrix = Matrix.Identity;
 
-            aspectRatio = ((float)viewport.Width / (float)viewport.Height);
+            aspectRatio = ((float)viewport.Width / viewport.Height);
             projectionMatrix = Matrix.CreatePerspectiveFieldOfView(MathHelper.ToRadians(fieldOfView),
                 aspectRatio, nearPlane, farPlane);
         }

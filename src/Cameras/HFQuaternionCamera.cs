@@ -62,7 +62,7 @@ namespace GameEngine.Cameras
             // 60 degree field of view. The aspect ratio follows the current viewport, so a zero
             // height gives an infinite ratio.
             projectionMatrix = Matrix.CreatePerspectiveFieldOfView(MathHelper.Pi / 3.0f, 
-                (float)myViewport.Width/(float)myViewport.Height, nearPlane, farPlane);
+                (float)myViewport.Width/myViewport.Height, nearPlane, farPlane);
         }
 
         /// <summary>

@@ -153,7 +153,7 @@ namespace GameEngine.Objects.Models
                         device.Indices = mmp.IndexBuffer;
                         // The texture is taken from each part's BasicEffect; a part with any other
                         // effect type makes this throw.
-                        device.Textures[0] = (mmp.Effect as BasicEffect).Texture as Texture;
+                        device.Textures[0] = (mmp.Effect as BasicEffect).Texture;
 
                         device.DrawIndexedPrimitives(PrimitiveType.TriangleList,
                             0, 0, mmp.NumVertices, mmp.StartIndex,
