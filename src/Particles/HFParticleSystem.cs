@@ -20,6 +20,8 @@ namespace GameEngine.Particles
         // Live particles, oldest first.
         private HFParticleVertex[] particles;
         private int count;
+        // Where Draw moves each live particle to its place now, reused every frame.
+        private HFParticleVertex[] points;
 
         private BasicEffect effect;
         private VertexDeclaration declaration;
@@ -38,6 +40,7 @@ namespace GameEngine.Particles
         public void Initialize()
         {
             particles = new HFParticleVertex[maxParticles];
+            points = new HFParticleVertex[maxParticles];
             count = 0;
         }
 
@@ -79,7 +82,6 @@ namespace GameEngine.Particles
             {
                 return;
             }
-            HFParticleVertex[] points = new HFParticleVertex[count];
             for (int i = 0; i < count; i++)
             {
                 points[i] = particles[i];
